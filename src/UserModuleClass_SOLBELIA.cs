@@ -89,10 +89,9 @@ namespace UserModule_SOLBELIA
                 if ( Functions.TestForTrue  ( ( ENABLE  .Value)  ) ) 
                     {
                     __context__.SourceCodeLine = 85;
-                    // A reply is handled only once a "]" has arrived. Text without one is thrown
-                    // away rather than held for the next change, so a reply split across two
-                    // changes is lost.
-                    if ( Functions.TestForTrue  ( ( Functions.Find( "]" , FM_SWT_MOD___DOLLAR__ ))  ) ) 
+                    // Each reply is handled once its "]" has arrived. Text without one is held
+                    // for the next change, so a reply split across two changes is put together.
+                    while ( Functions.TestForTrue  ( ( Functions.Find( "]" , FM_SWT_MOD___DOLLAR__ ))  ) ) 
                         {
                         __context__.SourceCodeLine = 87;
                         // Discards everything up to and including the first "[", which covers the
@@ -101,24 +100,16 @@ namespace UserModule_SOLBELIA
                         SJUNK__DOLLAR__  .UpdateValue ( Functions.Remove ( "[" , FM_SWT_MOD___DOLLAR__ )  ) ; 
                         __context__.SourceCodeLine = 88;
                         // The length is measured after the header is removed, so it counts only
-                        // the payload plus its trailer.
-                        NLEN = (ushort) ( Functions.Length( FM_SWT_MOD___DOLLAR__ ) ) ; 
+                        // the payload in front of the "]".
+                        NLEN = (ushort) ( Functions.Find( "]" , FM_SWT_MOD___DOLLAR__ ) - 1 ) ; 
                         __context__.SourceCodeLine = 89;
-                        // Keeps all but the last 3 characters after the "[" is stripped, so the
-                        // "]" and the two bytes that follow it are dropped. Example: "[HELLO]\r\n"
-                        // leaves "HELLO]\r\n", length 8, and RX$ gets "HELLO". If fewer than 3
-                        // characters remain, NLEN - 3 goes to zero or below.
-                        RX__DOLLAR__  .UpdateValue ( Functions.Remove ( (int)( NLEN - 3 ) , FM_SWT_MOD___DOLLAR__ )  ) ; 
+                        // Sends the payload. Example: "[HELLO]\r\n" leaves "HELLO]\r\n", length 5,
+                        // and RX$ gets "HELLO".
+                        RX__DOLLAR__  .UpdateValue ( Functions.Remove ( (int)( NLEN ) , FM_SWT_MOD___DOLLAR__ )  ) ; 
                         __context__.SourceCodeLine = 90;
-                        // Clears whatever follows the first reply, so only one reply per change
-                        // ever reaches RX$.
-                        Functions.ClearBuffer ( FM_SWT_MOD___DOLLAR__ ) ; 
-                        }
-                    
-                    else 
-                        {
-                        __context__.SourceCodeLine = 93;
-                        Functions.ClearBuffer ( FM_SWT_MOD___DOLLAR__ ) ; 
+                        // Removes only the "]", so the replies behind it are handled in turn; the
+                        // bytes after it go with the next reply's header.
+                        SJUNK__DOLLAR__  .UpdateValue ( Functions.Remove ( "]" , FM_SWT_MOD___DOLLAR__ )  ) ; 
                         }
                     
                     }

@@ -44,13 +44,14 @@ public class ModuleTests
     }
 
     [Fact]
-    public void RepliesAreUnwrappedOntoRxOnlyWhenWholeAndEnabled()
+    public void RepliesAreUnwrappedOntoRxOnlyWhileEnabled()
     {
         var module = Load( out var sent );
         module.m_StringInputList[1].Drive( "RS232zone3[EARLY]\r\n" );
         module.m_DigitalInputList[0].Drive( 1 );
-        module.m_StringInputList[1].Drive( "RS232zone3[PART" );
-        module.m_StringInputList[1].Drive( "RS232zone3[HELLO]\r\n" );
-        Assert.Equal( new[] { "HELLO" }, sent[0] );
+        module.m_StringInputList[1].Drive( "RS232zone3[HEL" );
+        module.m_StringInputList[1].Drive( "LO]\r\n" );
+        module.m_StringInputList[1].Drive( "RS232zone3[A]\r\nRS232zone3[B]\r\n" );
+        Assert.Equal( new[] { "HELLO", "A", "B" }, sent[0] );
     }
 }
