@@ -10,8 +10,6 @@ namespace Crestron.Logos.SplusLibrary
 
         public static bool TestForTrue( int value ) { return value != 0; }
 
-        public static int Length( BufferInput buffer ) { return buffer.m_Text.Length; }
-
         // The 1-based place of text in the buffer, 0 where it is absent.
         public static int Find( string text, BufferInput buffer ) { return buffer.m_Text.IndexOf( text, System.StringComparison.Ordinal ) + 1; }
 
