@@ -105,7 +105,7 @@ namespace UserModule_SOLBELIA
                         __context__.SourceCodeLine = 89;
                         // Sends the payload. Example: "[HELLO]\r\n" leaves "HELLO]\r\n", length 5,
                         // and RX$ gets "HELLO".
-                        RX__DOLLAR__  .UpdateValue ( Functions.Remove ( (int)( NLEN ) , FM_SWT_MOD___DOLLAR__ )  ) ; 
+                        RX__DOLLAR__  .UpdateValue ( Functions.Remove ( NLEN , FM_SWT_MOD___DOLLAR__ )  ) ; 
                         __context__.SourceCodeLine = 90;
                         // Removes only the "]", so the replies behind it are handled in turn; the
                         // bytes after it go with the next reply's header.
